@@ -24,7 +24,7 @@ public class KeyboardController : MonoBehaviour {
 
 		if(isMobile)
 		{
-			// The on-screen keyboard opens once; after it is done the reference is cleared.
+			// The on-screen keyboard opens here, and again by Reload after each finished word.
 			keyboard = TouchScreenKeyboard.Open(string.Empty,TouchScreenKeyboardType.EmailAddress);
 		}
 
@@ -37,7 +37,7 @@ public class KeyboardController : MonoBehaviour {
 			if(keyboard != null && keyboard.done)
 			{
 				WordFiredKeyboard(keyboard.text);
-				keyboard = null;
+				Reload();
 			}
 		}
 		else//for testing
@@ -90,8 +90,6 @@ public class KeyboardController : MonoBehaviour {
 			if(Input.GetKeyDown(KeyCode.Return))
 			{
 				LevelController.Instance.CheckWord(WORD);
-				if(OnWordFired != null)
-					OnWordFired(WORD);
 				WORD = string.Empty;
 			}
 		}

@@ -71,9 +71,8 @@ public class LevelController : MonoBehaviour {
 			//LEVEL UP!
 			Level++;
 			AudioManager.Instance.PlayLevelUp();
-			// Random.Range with int bounds excludes the upper bound, so the last colour is never
-			// chosen.
-			Sky.color = BGColors[Random.Range(0,BGColors.Length-1)];
+			// Random.Range with int bounds excludes the upper bound, so Length lets the last colour come.
+			Sky.color = BGColors[Random.Range(0,BGColors.Length)];
 			LevelUp.SetActive(true);
 			Invoke("LevelOff",1.25f);
 			// Word length ceiling grows to at most 10, the longest list WordBank fills.
@@ -278,9 +277,9 @@ public class LevelController : MonoBehaviour {
 		_totalShips++;
 		GameObject ship = Instantiate(SpaceShips[Random.Range(0,SpaceShips.Length)],new Vector3(Random.Range(-4.15f,4.15f),8.1f,0f),Quaternion.identity) as GameObject;
 		AttackWord attackWord = ship.GetComponent<AttackWord>();
-		int bank = Random.Range(0,WordBanks.Length-1);
-		// Length lies in minLength to maxLength-1 because the int upper bound is excluded.
-		int length = Random.Range(minLength,maxLength);
+		int bank = Random.Range(0,WordBanks.Length);
+		// The int upper bound is excluded, so maxLength+1 lets the length reach maxLength.
+		int length = Random.Range(minLength,maxLength+1);
 		string word = string.Empty;
 
 		switch(length)
@@ -290,7 +289,7 @@ public class LevelController : MonoBehaviour {
 				Debug.Log(WordBanks[bank].Words2.Count-1);
 				if(WordBanks[bank].Words2.Count > 0)
 				{
-					word = WordBanks[bank].Words2[Random.Range(0,WordBanks[bank].Words2.Count-1)];
+					word = WordBanks[bank].Words2[Random.Range(0,WordBanks[bank].Words2.Count)];
 					attackWord.SetWord(word);
 					if(word.Equals(string.Empty))
 					{
@@ -312,7 +311,7 @@ public class LevelController : MonoBehaviour {
 				
 				if(WordBanks[bank].Words3.Count > 0)
 				{
-					word = WordBanks[bank].Words3[Random.Range(0,WordBanks[bank].Words3.Count-1)];
+					word = WordBanks[bank].Words3[Random.Range(0,WordBanks[bank].Words3.Count)];
 					attackWord.SetWord(word);
 					if(word.Equals(string.Empty))
 					{
@@ -333,7 +332,7 @@ public class LevelController : MonoBehaviour {
 
 				if(WordBanks[bank].Words4.Count > 0)
 				{
-					word = WordBanks[bank].Words4[Random.Range(0,WordBanks[bank].Words4.Count-1)];
+					word = WordBanks[bank].Words4[Random.Range(0,WordBanks[bank].Words4.Count)];
 					attackWord.SetWord(word);
 					if(word.Equals(string.Empty))
 					{
@@ -354,7 +353,7 @@ public class LevelController : MonoBehaviour {
 
 				if(WordBanks[bank].Words5.Count > 0)
 				{
-					word = WordBanks[bank].Words5[Random.Range(0,WordBanks[bank].Words5.Count-1)];
+					word = WordBanks[bank].Words5[Random.Range(0,WordBanks[bank].Words5.Count)];
 					attackWord.SetWord(word);
 					if(word.Equals(string.Empty))
 					{
@@ -375,7 +374,7 @@ public class LevelController : MonoBehaviour {
 
 				if(WordBanks[bank].Words6.Count > 0)
 				{
-					word = WordBanks[bank].Words6[Random.Range(0,WordBanks[bank].Words6.Count-1)];
+					word = WordBanks[bank].Words6[Random.Range(0,WordBanks[bank].Words6.Count)];
 					attackWord.SetWord(word);
 					if(word.Equals(string.Empty))
 					{
@@ -396,7 +395,7 @@ public class LevelController : MonoBehaviour {
 
 				if(WordBanks[bank].Words7.Count > 0)
 				{
-					word = WordBanks[bank].Words7[Random.Range(0,WordBanks[bank].Words7.Count-1)];
+					word = WordBanks[bank].Words7[Random.Range(0,WordBanks[bank].Words7.Count)];
 					attackWord.SetWord(word);
 					if(word.Equals(string.Empty))
 					{
@@ -417,7 +416,7 @@ public class LevelController : MonoBehaviour {
 
 				if(WordBanks[bank].Words8.Count > 0)
 				{
-					word = WordBanks[bank].Words8[Random.Range(0,WordBanks[bank].Words8.Count-1)];
+					word = WordBanks[bank].Words8[Random.Range(0,WordBanks[bank].Words8.Count)];
 					attackWord.SetWord(word);
 					if(word.Equals(string.Empty))
 					{
@@ -438,7 +437,7 @@ public class LevelController : MonoBehaviour {
 
 					if(WordBanks[bank].Words9.Count > 0)	
 					{
-					word = WordBanks[bank].Words9[Random.Range(0,WordBanks[bank].Words9.Count-1)];
+					word = WordBanks[bank].Words9[Random.Range(0,WordBanks[bank].Words9.Count)];
 					attackWord.SetWord(word);
 					if(word.Equals(string.Empty))
 					{
@@ -459,7 +458,7 @@ public class LevelController : MonoBehaviour {
 		case 10:
 					if(WordBanks[bank].Words10.Count > 0)	
 					{
-					word = WordBanks[bank].Words10[Random.Range(0,WordBanks[bank].Words10.Count-1)];
+					word = WordBanks[bank].Words10[Random.Range(0,WordBanks[bank].Words10.Count)];
 					attackWord.SetWord(word);
 					if(word.Equals(string.Empty))
 					{

@@ -22,9 +22,8 @@ public class WordBank : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// Splitting on newline alone keeps a trailing carriage return, adding one to each word's
-		// length.
-		Words = Letters.text.Split(char.Parse("\n"));
+		// Splitting on the carriage return too reads lists saved with either line ending.
+		Words = Letters.text.Split(char.Parse("\n"),char.Parse("\r"));
 		int i = 0;
 		// Words shorter than 2 or longer than 10 are dropped.
 		for(i = 0;i < Words.Length; i++)

@@ -86,4 +86,74 @@ public class JobTests {
 		Assert.Contains("ChartboostAndroid.init(", output.ToString());
 		Assert.Contains("PlayGameServices.authenticate()", output.ToString());
 	}
+
+	[Fact]
+	public void WordList()
+	{
+		Load("Prototype");
+		WordBank bank = Find("WordBank").GetComponent<WordBank>();
+		bank.Letters = new TextAsset(string.Join("\r\n", Enumerable.Range(1, 11).Select(n => "abcdefghijk".Substring(0, n))));
+		Engine.Frame();
+		List<string>[] lists = { bank.Words2, bank.Words3, bank.Words4, bank.Words5, bank.Words6, bank.Words7, bank.Words8, bank.Words9, bank.Words10 };
+		for(int n = 2; n <= 10; n++)
+			Assert.Equal(new[] { "abcdefghijk".Substring(0, n) }, lists[n - 2]);
+	}
+
+	[Fact]
+	public void TypingOnTheOnScreenKeyboard()
+	{
+		Load("Prototype");
+		Run(1.2f);
+		TouchScreenKeyboard first = TouchScreenKeyboard.Current;
+		HitFirstShip();
+		Assert.NotEqual("0", Text("ScoreText"));
+		Assert.NotSame(first, TouchScreenKeyboard.Current);
+		Assert.False(TouchScreenKeyboard.Current.done);
+		Program.Type("zzzz");
+		Run(.1f);
+		Assert.Equal(2, LevelController.Instance.LIVES);
+	}
+
+	[Fact]
+	public void TypingOnADeskKeyboard()
+	{
+		Application.isEditor = true;
+		Load("Prototype");
+		Run(1.2f);
+		string word = Assert.Single(Ships()).WordView.text;
+		// A capital letter is not a-z and is left out of the word.
+		Program.Type("X" + word);
+		Run(.1f);
+		Assert.Equal(word.Length.ToString(), Text("ScoreText"));
+		Assert.Equal(string.Empty, Find("Keyboard").GetComponent<KeyboardController>().WORD);
+	}
+
+	[Fact]
+	public void DrawsReachTheLastBankWordLengthAndColour()
+	{
+		Load("Prototype");
+		LevelController level = LevelController.Instance;
+		WordBank extra = new GameObject("Extra").AddComponent<WordBank>();
+		extra.Letters = new TextAsset("ab\ncd\nabc\ncde\nabcd\ncdef");
+		level.WordBanks[0].Letters = new TextAsset("ab\nabc\nabcd");
+		level.WordBanks = new WordBank[] { level.WordBanks[0], extra };
+		Engine.Frame();
+		// Ships left without a word are replaced by ships drawn from the banks.
+		for(int i = 0; i < 300; i++)
+			GameObject.Instantiate(level.SpaceShips[0], new Vector3(0f, 8.1f, 0f), Quaternion.identity);
+		Run(.2f);
+		List<string> words = Ships().Select(s => s.WordView.text).ToList();
+		Assert.Contains("cd", words);
+		Assert.Contains("cde", words);
+		Assert.Contains("cdef", words);
+		HashSet<Color> skies = new HashSet<Color>();
+		for(int i = 0; i < 60; i++)
+		{
+			// Kept at level 1, every kill past the fourth levels up and draws a sky colour.
+			level.Level = 1;
+			level.ShipDestroyed("cd");
+			skies.Add(Find("Sky").GetComponent<tk2dSprite>().color);
+		}
+		Assert.Contains(level.BGColors.Last(), skies);
+	}
 }
