@@ -136,7 +136,8 @@ public class LevelController : MonoBehaviour {
 	/// </summary>
 	public void CheckWord(string word)
 	{
-		if(word.Equals(string.Empty))
+		// Once dead, a typed word changes nothing.
+		if(word.Equals(string.Empty) || LIVES == 0)
 			return;
 
 		OuchTextMesh.text = "OUCH!";
@@ -212,6 +213,8 @@ public class LevelController : MonoBehaviour {
 			LIVES = 0;
 			Debug.Log("YOU ARE DEAD!");
 			Heart1.SetActive(false);
+			Heart2.SetActive(false);
+			Heart3.SetActive(false);
 			OuchTextMesh.text = "DEAD!DEAD!DEAD!DEAD!DEAD!DEAD!DEAD!DEAD!DEAD!DEAD!DEAD!";
 			ScoreController.Instance.Died();
 			if (OnDied != null)
