@@ -54,7 +54,7 @@ public class AttackWord : MonoBehaviour {
 
 	void CreateExplosion()
 	{
-		GameObject ex = Instantiate(Exploder,transform.position,Quaternion.identity) as GameObject;
+		Instantiate(Exploder,transform.position,Quaternion.identity);
 	}
 
 	// Use this for initialization

@@ -278,7 +278,7 @@ public class LevelController : MonoBehaviour {
 	{
 		// Counted before the word is picked, so an empty word still leaves the count raised.
 		_totalShips++;
-		GameObject ship = Instantiate(SpaceShips[Random.Range(0,SpaceShips.Length)],new Vector3(Random.Range(-4.15f,4.15f),8.1f,0f),Quaternion.identity) as GameObject;
+		GameObject ship = Instantiate(SpaceShips[Random.Range(0,SpaceShips.Length)],new Vector3(Random.Range(-4.15f,4.15f),8.1f,0f),Quaternion.identity);
 		AttackWord attackWord = ship.GetComponent<AttackWord>();
 		int bank = Random.Range(0,WordBanks.Length);
 		// The int upper bound is excluded, so maxLength+1 lets the length reach maxLength.

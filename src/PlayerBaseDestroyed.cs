@@ -24,9 +24,9 @@ public class PlayerBaseDestroyed : MonoBehaviour {
 
 	void CreateExplosion()
 	{
-		GameObject bomber = Instantiate(Exp,transform.position,Quaternion.identity) as GameObject;
+		Instantiate(Exp,transform.position,Quaternion.identity);
 		// Moves the base to y -20 over 1 s with a bounce ease.
-		iTween.MoveTo(transform.gameObject,iTween.Hash("y",-20f, "time",1f,"easetype",iTween.EaseType.easeInBounce));
+		iTween.MoveTo(gameObject,iTween.Hash("y",-20f, "time",1f,"easetype",iTween.EaseType.easeInBounce));
 	}
 
 	// Use this for initialization
