@@ -23,7 +23,7 @@ public class WordBank : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Splitting on the carriage return too reads lists saved with either line ending.
-		Words = Letters.text.Split(char.Parse("\n"),char.Parse("\r"));
+		Words = Letters.text.Split('\n','\r');
 		int i = 0;
 		// Words shorter than 2 or longer than 10 are dropped.
 		for(i = 0;i < Words.Length; i++)
