@@ -15,7 +15,7 @@ public class KeyboardController : MonoBehaviour {
 
 	public string WORD = string.Empty;
 
-	string s = string.Empty;
+	string inputString = string.Empty;
 
 	// Use this for initialization
 	void Start () {
@@ -80,10 +80,10 @@ public class KeyboardController : MonoBehaviour {
 	{
 		if(Input.anyKey)
 		{
-			s = Input.inputString;
+			inputString = Input.inputString;
 
-			if(s.Length > 0 && s[0] >= 'a' && s[0] <= 'z')
-				WORD += s;
+			if(inputString.Length > 0 && inputString[0] >= 'a' && inputString[0] <= 'z')
+				WORD += inputString;
 
 			Debug.Log(WORD);
 

@@ -149,19 +149,19 @@ public class LevelController : MonoBehaviour {
 			Invoke("UnlockCheckLock",.20f);
 			OuchTextMesh.text = OuchTextMesh.text + word;
 			int w = 0;
-			int c = 0;
+			int matches = 0;
 			
 			for(w = 0;w < currentWords.Count;w++)
 			{
 				
 				if(currentWords[w].Equals(word))
 				{
-					c++;
+					matches++;
 				}
 				
 			}
 			
-			if(c < 1)
+			if(matches < 1)
 			{
 				// Lives go 3 to 2 to 1; the miss that would reach 0 takes the death branch.
 				if(LIVES-1 > 0)

@@ -12,7 +12,7 @@ public class MenuController : MonoBehaviour {
 	public GameObject LeaderButton;
 
 	int ad = 0;
-	int i = 0;
+	int instructions = 0;
 
 	void PlayPress()
 	{
@@ -67,11 +67,11 @@ public class MenuController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Instructions stay for 2 s during the first four visits, then hide at once.
-		i = PlayerPrefs.GetInt("Instructions",1);
-		if(i < 5)
+		instructions = PlayerPrefs.GetInt("Instructions",1);
+		if(instructions < 5)
 		{
-			i = i + 1;
-			PlayerPrefs.SetInt("Instructions",i);
+			instructions = instructions + 1;
+			PlayerPrefs.SetInt("Instructions",instructions);
 			Invoke("HideInstructions",2f);
 		}
 		else
