@@ -78,8 +78,8 @@ public class AttackWord : MonoBehaviour {
 		// Fall speed scales with level: at level 4 it is .01*4*.5 = .02 units per physics step.
 		transform.position = new Vector3(transform.position.x,transform.position.y - speed*(LevelController.Instance.Level*.5f),0f);
 
-		// Below the line the base is hit; once the player is dead no ship reports it again.
-		if(transform.position.y < -4.5f && LevelController.Instance.LIVES > 0)
+		// Fires every step while below the line; Destroyed ends the game only the first time.
+		if(transform.position.y < -4.5f)
 		{
 			LevelController.Instance.Destroyed();
 		}

@@ -210,6 +210,10 @@ public class LevelController : MonoBehaviour {
 	/// </summary>
 	public void Destroyed()
 	{
+			// Once dead, a later hit on the base changes nothing.
+			if(LIVES == 0)
+				return;
+
 			LIVES = 0;
 			Debug.Log("YOU ARE DEAD!");
 			Heart1.SetActive(false);
